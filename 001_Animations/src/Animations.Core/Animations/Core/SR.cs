@@ -1,0 +1,34 @@
+using System.Resources;
+using System.Reflection;
+
+namespace BelraRio.Animations
+{
+    internal static class SR
+    {
+        private static readonly string BaseName = "BelraRio.Animations.Core.Resources";
+        
+        private static ResourceManager reader = null;
+        
+        public static string Get(string name)
+        {
+            return Reader.GetString(name);
+        }
+
+        public static string Get(string name, params object[] args)
+        {
+            return string.Format(Get(name), args);
+        }
+
+        public static ResourceManager Reader
+        {
+            get
+            {
+                if (reader == null)
+                {
+                    reader = new ResourceManager(BaseName, Assembly.GetExecutingAssembly ());
+                }
+                return reader;
+            }
+        }
+    }
+}
