@@ -382,7 +382,7 @@ namespace BelraRio.Animations
 
         void ActivePropertyControl_ValueChanged(object sender, EventArgs e)
         {
-            AnimDataChangeEventArgs animArgs = new AnimDataChangeEventArgs(AnimDataChangeType.PropertyParameter, ActivePropertyControl.Parameters);
+            AnimDataChangeEventArgs animArgs = new AnimDataChangeEventArgs(AnimDataChangeType.Parameter, ActivePropertyControl.Parameters);
             animArgs.NewAnimation = CurrentAnimation;
             OnModified(this, animArgs);
         }

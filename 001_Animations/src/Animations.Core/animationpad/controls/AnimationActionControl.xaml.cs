@@ -148,22 +148,22 @@ namespace BelraRio.Animations
 
         private void AnimFirewayList_SelectionChanged(object sender, System.Windows.Controls.SelectionChangedEventArgs e)
         {
-            OnAnimActionChanged(this, new AnimDataChangeEventArgs(AnimDataChangeType.AnimFireway, this.AnimFireway));
+            OnAnimActionChanged(this, new AnimDataChangeEventArgs(AnimDataChangeType.Firway, this.AnimFireway));
         }
 
         private void AnimDurationList_SelectionChanged(object sender, System.Windows.Controls.SelectionChangedEventArgs e)
         {
-            OnAnimActionChanged(this, new AnimDataChangeEventArgs(AnimDataChangeType.AnimDuration, this.AnimDuration));
+            OnAnimActionChanged(this, new AnimDataChangeEventArgs(AnimDataChangeType.Duration, this.AnimDuration));
         }
 
         private void AnimSoundsControl_SoundChanged(object sender, EventArgs e)
         {
-            OnAnimActionChanged(this, new AnimDataChangeEventArgs(AnimDataChangeType.AnimSound, this.Sound));
+            OnAnimActionChanged(this, new AnimDataChangeEventArgs(AnimDataChangeType.Sound, this.Sound));
         }
 
         private void AnimRepetModeList_SelectionChanged(object sender, System.Windows.Controls.SelectionChangedEventArgs e)
         {
-            OnAnimActionChanged(this, new AnimDataChangeEventArgs(AnimDataChangeType.AnimRepeatMode, this.RepeatMode));
+            OnAnimActionChanged(this, new AnimDataChangeEventArgs(AnimDataChangeType.Repeat, this.RepeatMode));
         }
 
         private void OnAnimActionChanged(object sender,AnimDataChangeEventArgs e)

@@ -53,9 +53,9 @@ namespace BelraRio.Animations
 
             public override void Redo()
             {
-                if (dataChangeArgs.Type == AnimDataChangeType.MoveForward || dataChangeArgs.Type == AnimDataChangeType.MoveBack)
+                if (dataChangeArgs.Type == AnimDataChangeType.Down || dataChangeArgs.Type == AnimDataChangeType.Up)
                 {
-                    int offset = dataChangeArgs.Type == AnimDataChangeType.MoveForward ? 1 : -1;
+                    int offset = dataChangeArgs.Type == AnimDataChangeType.Down ? 1 : -1;
                     Move(offset, originalAnimations);
                 }
                 else
@@ -69,9 +69,9 @@ namespace BelraRio.Animations
 
             public override void Undo()
             {
-                if (dataChangeArgs.Type == AnimDataChangeType.MoveForward || dataChangeArgs.Type == AnimDataChangeType.MoveBack)
+                if (dataChangeArgs.Type == AnimDataChangeType.Down || dataChangeArgs.Type == AnimDataChangeType.Up)
                 {
-                    int offset = dataChangeArgs.Type == AnimDataChangeType.MoveForward ? -1 : 1;
+                    int offset = dataChangeArgs.Type == AnimDataChangeType.Down ? -1 : 1;
                     Move(offset, originalAnimations);
                 }
                 else
@@ -92,7 +92,7 @@ namespace BelraRio.Animations
                     case AnimDataChangeType.Duration:
                         clone.Duration = newAnimation.Duration;
                         break;
-                    case AnimDataChangeType.Condition:
+                    case AnimDataChangeType.Firway:
                         clone.Condition = newAnimation.Condition;
                         break;
                     case AnimDataChangeType.Parameter:

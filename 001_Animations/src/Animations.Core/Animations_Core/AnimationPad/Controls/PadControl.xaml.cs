@@ -472,7 +472,7 @@ namespace BelraRio.Animations
         /// </summary>
         private void DownButton_Click(object sender, RoutedEventArgs e)
         {
-            OnModified(this, new AnimDataChangeEventArgs(AnimDataChangeType.AnimMoveDown, "1"));
+            OnModified(this, new AnimDataChangeEventArgs(AnimDataChangeType.Down, "1"));
         }
 
         /// <summary>
@@ -480,7 +480,7 @@ namespace BelraRio.Animations
         /// </summary>
         private void UpButton_Click(object sender, RoutedEventArgs e)
         {
-            OnModified(this, new AnimDataChangeEventArgs(AnimDataChangeType.AnimMoveUp, "-1"));
+            OnModified(this, new AnimDataChangeEventArgs(AnimDataChangeType.Up, "-1"));
         }
 
         /// <summary>
@@ -512,7 +512,7 @@ namespace BelraRio.Animations
         {
             if (IsModifyMode)
             {
-                OnModified(this, new AnimDataChangeEventArgs(AnimDataChangeType.AnimChanged, SelectedType));
+                OnModified(this, new AnimDataChangeEventArgs(AnimDataChangeType.Type, SelectedType));
             }
             else
             {
