@@ -76,5 +76,31 @@ namespace Animations.Tests
             Assert.Equal("200", paras.GetValue("moveSpeed"));
             Assert.Equal(new[] { "1,0", "200" }, AnimationParas.GetValues(paras.ToString()));
         }
+   
+        [Fact]
+        public void EveryOfferedEffectHasOneModelCreatorAndOneCoreCreator()
+        {
+            var models = Env.GetAddIns<IAnimationModelCreator>();
+            var cores = Env.GetAddIns<IAnimationCoreCreator>();
+            var types = Env.GetAddIns<IAnimationDescriptor>().Select(d => d.Type).ToList();
+
+            Assert.Equal(18, types.Distinct().Count());
+            foreach (string type in types)
+            {
+                Assert.Single(models, m => m.IsSupport(type));
+                Animation animation = Create(new AnimationUIDescriptor { Type = type, Duration = "1", RepeatMode = "1" });
+                Assert.Single(cores, c => c.IsSupport(animation));
+            }
+        }
+
+        [Fact]
+        public void TextFallsInFromTheTop()
+        {
+            var animation = Create(new AnimationUIDescriptor { Type = "TextFalling", Duration = "1", RepeatMode = "1" });
+
+            Assert.Equal("TextFalling", animation.Type);
+            Assert.Equal("0.5,0", new AnimationParas(animation.Paras).GetValue("dir"));
+            Assert.Equal("200", new AnimationParas(animation.Paras).GetValue("moveSpeed"));
+        }
     }
 }

@@ -290,7 +290,29 @@ namespace BelraRio.Animations
             base.OnInitalize();
 
             BindEvents();
+            AddActionItems();
             padControl.AttachPropertyControl(ActivePropertyControl.Content);
+        }
+
+        private void AddActionItems()
+        {
+            padControl.AddFireway("Beginning", SR.Get("Text.Beginning"));
+            padControl.AddFireway("AfterLast", SR.Get("Text.AfterLast"));
+            padControl.AddFireway("WithLast", SR.Get("Text.WithLast"));
+
+            //秒
+            padControl.AddDuration("0.5", SR.Get("Text.VeryFast"));
+            padControl.AddDuration("1", SR.Get("Text.Fast"));
+            padControl.AddDuration("2", SR.Get("Text.Medium"));
+            padControl.AddDuration("3", SR.Get("Text.Slow"));
+            padControl.AddDuration("4", SR.Get("Text.VerySlow"));
+
+            //次数: -1 到幻灯片关闭, 0 到下一次单击
+            padControl.AddRepeat("1", SR.Get("Text.Once"));
+            padControl.AddRepeat("2", SR.Get("Text.Twice"));
+            padControl.AddRepeat("3", SR.Get("Text.ThreeTimes"));
+            padControl.AddRepeat("-1", SR.Get("Text.UntilSlideCloses"));
+            padControl.AddRepeat("0", SR.Get("Text.UntilNextClick"));
         }
 
         private void BindEvents()

@@ -80,6 +80,7 @@ namespace BelraRio.Animations
             this.InitializeComponent();
             this.AnimationTypes.SelectTypeChanged += new EventHandler(AnimationTypes_SelectTypeChanged);
             this.AnimationTypes.Fired += new EventHandler(AnimationTypes_Fired);
+            this.AnimationAction.AnimActionChanged += new EventHandler<AnimDataChangeEventArgs>(Action_AnimActionChanged);
             this.AnimationList.SelectItemChanged += new EventHandler(AnimationList_SelectItemChanged);
             this.AnimationList.PreviewMouseDown += new MouseButtonEventHandler(AnimationList_PreviewMouseDown);
         }
@@ -231,6 +232,7 @@ namespace BelraRio.Animations
         {
             AnimationTypes.SelectTypeChanged -= new EventHandler(AnimationTypes_SelectTypeChanged);
             AnimationTypes.Fired -= new EventHandler(AnimationTypes_Fired);
+            AnimationAction.AnimActionChanged -= new EventHandler<AnimDataChangeEventArgs>(Action_AnimActionChanged);
             AnimationList.SelectItemChanged -= new EventHandler(AnimationList_SelectItemChanged);
             AnimationList.PreviewMouseDown -= new MouseButtonEventHandler(AnimationList_PreviewMouseDown);
             ClearType();
