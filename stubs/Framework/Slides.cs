@@ -1,6 +1,7 @@
 // Stand-in for the host editor's slides and shapes: documents with a view made when it is asked for.
 using System;
 using System.Collections.Generic;
+using System.Collections.ObjectModel;
 using System.Linq;
 using System.Windows;
 using System.Windows.Media;
@@ -47,7 +48,7 @@ namespace BelraRio.Framework.Slides
             get
             {
                 if (view == null)
-                    view = new SlideView(Slide.Width, Slide.Height, layer.Shapes.Select(s => s.Presenter.Content));
+                    view = new SlideView(Slide.Width, Slide.Height, layer.Shapes);
                 return view;
             }
         }
@@ -55,16 +56,11 @@ namespace BelraRio.Framework.Slides
         public void Add(IShape shape)
         {
             layer.Shapes.Add(shape);
-            if (view != null)
-                view.Render.Children.Add(shape.Presenter.Content);
         }
 
         public void Delete(string id)
         {
-            IShape shape = GetShape(id);
-            layer.Shapes.Remove(shape);
-            if (view != null)
-                view.Render.Children.Remove(shape.Presenter.Content);
+            layer.Shapes.Remove(GetShape(id));
             if (ShapeChanged != null)
                 ShapeChanged(this, new ShapeChangedEventArgs(ShapeChangedTypes.Deleted, id));
         }
@@ -100,9 +96,10 @@ namespace BelraRio.Framework.Slides
 
     public class Layer : ILayer
     {
-        private readonly List<IShape> shapes = new List<IShape>();
+        private readonly ObservableCollection<IShape> shapes = new ObservableCollection<IShape>();
 
-        public IList<IShape> Shapes
+        /// <summary>The slide's view follows this collection.</summary>
+        public ObservableCollection<IShape> Shapes
         {
             get { return shapes; }
         }

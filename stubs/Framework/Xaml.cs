@@ -1,5 +1,7 @@
 // Stand-in for the host editor's views of its documents: plain WPF elements, not its renderer.
 using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using BelraRio.Framework;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media;
@@ -37,12 +39,19 @@ namespace BelraRio.Documents.Xaml
     /// <summary>The slide's view: the shapes on "Render", and the "AddIn" layer over them.</summary>
     public class SlideView : Grid
     {
-        public SlideView(double width, double height, IEnumerable<FrameworkElement> shapes)
+        public SlideView(double width, double height, ObservableCollection<IShape> shapes)
         {
             Render = new Canvas { Width = width, Height = height, Background = Brushes.White, ClipToBounds = true };
             AddIn = new Canvas { Width = width, Height = height };
-            foreach (FrameworkElement shape in shapes)
-                Render.Children.Add(shape);
+            foreach (IShape shape in shapes)
+                Render.Children.Add(shape.Presenter.Content);
+            shapes.CollectionChanged += (sender, e) =>
+            {
+                foreach (IShape shape in e.OldItems ?? new IShape[0])
+                    Render.Children.Remove(shape.Presenter.Content);
+                foreach (IShape shape in e.NewItems ?? new IShape[0])
+                    Render.Children.Add(shape.Presenter.Content);
+            };
             Children.Add(Render);
             Children.Add(AddIn);
         }

@@ -94,6 +94,14 @@ namespace Animations.Tests
         }
 
         [Fact]
+        public void ThePathDrawnOnTheSlideBecomesThePathsData()
+        {
+            var animation = Create(new AnimationUIDescriptor { Type = "Path", Parameter = "||10,20|30,40|50,60", Duration = "1", RepeatMode = "1" });
+
+            Assert.Equal("||10,20|30,40|50,60", new AnimationParas(animation.Paras).GetValue("data"));
+        }
+
+        [Fact]
         public void TextFallsInFromTheTop()
         {
             var animation = Create(new AnimationUIDescriptor { Type = "TextFalling", Duration = "1", RepeatMode = "1" });
