@@ -118,12 +118,6 @@ namespace BelraRio.Framework
             }
         }
 
-        public bool IsEnabled(VerbID id)
-        {
-            WorkshopVerb verb = Create(id);
-            return verb != null && verb.Enabled;
-        }
-
         public void Undo()
         {
             if (CanUndo)
