@@ -226,7 +226,6 @@ namespace BelraRio.Framework
     public class DocumentManager : SpareService, IDocumentManager
     {
         private readonly Workshop workshop;
-        private readonly List<IShapeSlide> slides = new List<IShapeSlide>();
 
         public DocumentManager(Workshop workshop)
         {
@@ -238,20 +237,15 @@ namespace BelraRio.Framework
             get { return "DocumentManager"; }
         }
 
-        public IEnumerable<IShapeSlide> Slides
-        {
-            get { return slides; }
-        }
-
         public IShapeSlide ActiveSlide { get; private set; }
 
         public event EventHandler ActiveChanging;
 
         public event EventHandler ActiveChanged;
 
+        /// <summary>A slide was added to the presentation.</summary>
         public void Open(IShapeSlide slide)
         {
-            slides.Add(slide);
             workshop.OnChanged();
         }
 
