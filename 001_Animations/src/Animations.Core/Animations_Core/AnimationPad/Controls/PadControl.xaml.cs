@@ -78,6 +78,11 @@ namespace BelraRio.Animations
         public PadControl()
         {
             this.InitializeComponent();
+            this.UpButton.Content = SR.Get("Text.Up");
+            this.DownButton.Content = SR.Get("Text.Down");
+            this.Delete.Content = SR.Get("Text.Delete");
+            this.Start.Content = SR.Get("Text.Start");
+            this.Stop.Content = SR.Get("Text.Stop");
             this.AnimationTypes.SelectTypeChanged += new EventHandler(AnimationTypes_SelectTypeChanged);
             this.AnimationTypes.Fired += new EventHandler(AnimationTypes_Fired);
             this.AnimationAction.AnimActionChanged += new EventHandler<AnimDataChangeEventArgs>(Action_AnimActionChanged);

@@ -12,6 +12,7 @@ namespace BelraRio.Animations
         public PathPropertyControl()
         {
             InitializeComponent();
+            GetPath.Content = SR.Get("Text.DrawPath");
         }
 
         public new System.Windows.FrameworkElement Content
