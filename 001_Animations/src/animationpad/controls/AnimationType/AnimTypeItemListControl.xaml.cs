@@ -132,6 +132,7 @@ namespace BelraRio.Animations
             AnimationTypeItemControl itemControl = new AnimationTypeItemControl(type);
             itemControl.ImageSource = thumbnail;
             itemControl.ToolTip = text;
+            itemControl.Text = text;
             gc.Items.Add(itemControl);
             itemControl.Actived += new EventHandler(TypeControl_Actived);
         }
