@@ -10,7 +10,7 @@ using BelraRio.Framework.Slides;
 
 namespace BelraRio.Editor
 {
-    /// <summary>The host's part: one slide, the animation pad and the commands that the add-in's verbs need.</summary>
+    /// <summary>The host's part: two slides, the animation pad and the commands that the add-in's verbs need.</summary>
     static class Program
     {
         static readonly VerbID ActiveArea = new VerbID("Workshop", "ActiveArea");
@@ -35,6 +35,10 @@ namespace BelraRio.Editor
             slide.Add(new Shape(new TextShapeElement { ID = "Text1", Properties = { Birth = 3, Width = 260, Height = 60, Transform = "1,0,0,1,100,320" } }));
             slide.Add(new Shape(new Picture { ID = "Picture1", Properties = { Birth = 4, Width = 180, Height = 180, Transform = "1,0,0,1,480,300" } }));
             documents.Open(slide);
+            var slide2 = new ShapeSlide("Slide2", new Slide { Width = 800, Height = 600 });
+            slide2.Add(new Shape(new TextShapeElement { ID = "Text2", Properties = { Birth = 1, Width = 300, Height = 60, Transform = "1,0,0,1,80,60" } }));
+            slide2.Add(new Shape(new CommonShapeElement { ID = "Ellipse2", PresetClass = "Ellipse", Properties = { Birth = 2, Width = 220, Height = 160, Transform = "1,0,0,1,300,260" } }));
+            documents.Open(slide2);
 
             // the pad first: the components ask for it when they start
             var pads = workshop.GetService<PadService>();
@@ -43,16 +47,20 @@ namespace BelraRio.Editor
                 component.Initialize(workshop);
             documents.Activate(slide);
 
-            var render = slide.GetUIElement<Panel>("Render");
-            render.MouseLeftButtonDown += (sender, e) =>
+            foreach (ShapeSlide each in new[] { slide, slide2 })
             {
-                IShape shape = slide.Layers.SelectMany(l => l.Shapes).LastOrDefault(s => s.Presenter.Content.IsMouseOver);
-                var ids = shape == null ? new string[0] : new[] { shape.Element.ID };
-                if (shape != null && Keyboard.Modifiers == ModifierKeys.Control)
-                    ids = selection.Selections.Union(ids).ToArray();
-                verbs.Execute(ActiveArea, MainWindowArea.None);
-                selection.Change(ids);
-            };
+                ShapeSlide clicked = each;
+                clicked.GetUIElement<Panel>("Render").MouseLeftButtonDown += (sender, e) =>
+                {
+                    IShape shape = clicked.Layers.SelectMany(l => l.Shapes).LastOrDefault(s => s.Presenter.Content.IsMouseOver);
+                    var ids = shape == null ? new string[0] : new[] { shape.Element.ID };
+                    if (shape != null && Keyboard.Modifiers == ModifierKeys.Control)
+                        ids = selection.Selections.Union(ids).ToArray();
+                    verbs.Execute(ActiveArea, MainWindowArea.None);
+                    selection.Change(ids);
+                };
+            }
+            var slideView = new ScrollViewer { Content = slide.Content, HorizontalScrollBarVisibility = ScrollBarVisibility.Auto };
 
             var commands = new WrapPanel();
             System.Action<string, System.Action> command = (text, run) =>
@@ -69,8 +77,16 @@ namespace BelraRio.Editor
             command("Delete shape", () =>
             {
                 foreach (string id in selection.Selections.ToArray())
-                    slide.Delete(id);
+                    ((ShapeSlide)documents.ActiveSlide).Delete(id);
                 selection.Change(new string[0]);
+            });
+            command("Next slide", () =>
+            {
+                ShapeSlide next = documents.ActiveSlide == slide ? slide2 : slide;
+                // the selected shapes stay on the slide that is left
+                selection.Change(new string[0]);
+                documents.Activate(next);
+                slideView.Content = next.Content;
             });
 
             var pad = (Pad)pads.Pads.Single(p => p.ID == "AnimationPad");
@@ -80,7 +96,7 @@ namespace BelraRio.Editor
             var padView = new ScrollViewer { Width = 320, Content = pad.Content };
             DockPanel.SetDock(padView, Dock.Right);
             layout.Children.Add(padView);
-            layout.Children.Add(new ScrollViewer { Content = slide.Content, HorizontalScrollBarVisibility = ScrollBarVisibility.Auto });
+            layout.Children.Add(slideView);
 
             var window = new Window { Title = "Animations", Width = 1200, Height = 760, Content = layout };
             window.PreviewKeyDown += (sender, e) =>
