@@ -143,6 +143,13 @@ namespace Animations.Tests
             host.Verbs.Undo();
             Assert.Equal(new[] { "a", "b", "c", "d" }, Targets(host.Service.Animations));
             Assert.Equal(new[] { "a", "b", "c", "d" }, Targets(host.Pad.Animations));
+
+            // the verb's animations in another order than the list's
+            Animation[] all = host.Service.Animations.ToArray();
+            host.Execute("Animation", "Remove", new object[] { new[] { all[3], all[1] }, false });
+            host.Verbs.Undo();
+            Assert.Equal(new[] { "a", "b", "c", "d" }, Targets(host.Service.Animations));
+            Assert.Equal(new[] { "a", "b", "c", "d" }, Targets(host.Pad.Animations));
         }
 
         [Fact]

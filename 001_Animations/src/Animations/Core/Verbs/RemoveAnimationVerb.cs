@@ -76,7 +76,7 @@ namespace BelraRio.Animations
 
             public override void Undo()
             {
-                foreach (Animation anim in Anims)
+                foreach (Animation anim in Anims.OrderBy(a => animationIndexs[a]))
                 {
                     int index = animationIndexs[anim];
                     AnimService.Add(anim);
