@@ -63,6 +63,8 @@ namespace Animations.Tests
 
             Assert.Equal(string.Empty, animation.Paras);
             Assert.Equal(string.Empty, new AnimationParas(animation.Paras).GetValue("dir"));
+            // an animation that has no parameters at all
+            Assert.Equal(string.Empty, new AnimationParas(null).GetValue("dir"));
         }
 
         [Fact]

@@ -47,7 +47,7 @@ namespace BelraRio.Animations
 
         public string GetValue(string name)
         {
-            string[] values = paras.Split(new string[] { name + ValueSeparator }, StringSplitOptions.None);
+            string[] values = (AttributeSeparator + paras).Split(new string[] { AttributeSeparator + name + ValueSeparator }, StringSplitOptions.None);
             if (values.Length > 1)
             {
                 string[] rightValues = values[1].Split(new string[] {AttributeSeparator},
@@ -74,7 +74,7 @@ namespace BelraRio.Animations
                 else
                 {
                     v = string.Format("{0}{1}{2}", name, ValueSeparator, v);
-                    paras = paras.Replace(v, newPair);
+                    paras = (AttributeSeparator + paras).Replace(AttributeSeparator + v, AttributeSeparator + newPair).Substring(AttributeSeparator.Length);
                 }
             }
         }
