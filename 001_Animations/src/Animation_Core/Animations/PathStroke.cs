@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using System.Windows;
 using System.Windows.Ink;
@@ -45,8 +46,8 @@ namespace BelraRio.Animations
         public PathStroke(StylusPointCollection spc)
             : base(spc)
         {
-            string head = String.Format(HeadGeometryString, Thickness * Ratio, Thickness * Ratio / 2);
-            string end = String.Format(EndGeometryString, Thickness * Ratio, Thickness * Ratio / 2);
+            string head = String.Format(CultureInfo.InvariantCulture, HeadGeometryString, Thickness * Ratio, Thickness * Ratio / 2);
+            string end = String.Format(CultureInfo.InvariantCulture, EndGeometryString, Thickness * Ratio, Thickness * Ratio / 2);
             this.headGeometry = Geometry.Parse(head);
             this.endGeometry = Geometry.Parse(end);
             this.headSize = new Size(Thickness * Ratio, Thickness * Ratio);

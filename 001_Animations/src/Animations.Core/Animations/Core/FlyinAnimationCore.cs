@@ -3,6 +3,7 @@ using System.Windows.Media.Animation;
 using BelraRio.Framework;
 using System.Windows;
 using System;
+using System.Globalization;
 using BelraRio.Framework.Slides;
 using System.Windows.Media;
 
@@ -43,7 +44,7 @@ namespace BelraRio.Animations
             {
 
                 var ds = dirs.Split(',');
-                dir = new Point(Convert.ToDouble(ds[0]), Convert.ToDouble(ds[1]));
+                dir = new Point(Convert.ToDouble(ds[0], CultureInfo.InvariantCulture), Convert.ToDouble(ds[1], CultureInfo.InvariantCulture));
             }
             double speed = 200; //像素每秒;
             dirs = Paras.GetValue("moveSpeed");
@@ -98,7 +99,7 @@ namespace BelraRio.Animations
             if (!string.IsNullOrEmpty(dirs))
             {
                 string[] ds = dirs.Split(',');
-                Point dir = new Point(Convert.ToDouble(ds[0]), Convert.ToDouble(ds[1]));
+                Point dir = new Point(Convert.ToDouble(ds[0], CultureInfo.InvariantCulture), Convert.ToDouble(ds[1], CultureInfo.InvariantCulture));
                 var f = GetOffset(dir, shape.Presenter.Center, shape.Presenter.Size, ShapeSlide.Slide.Size);
                 var trans = shape.Presenter.Content.RenderTransform;
                 var matrix = trans.Value;

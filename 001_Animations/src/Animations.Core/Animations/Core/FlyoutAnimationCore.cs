@@ -3,6 +3,7 @@ using System.Windows.Media.Animation;
 using BelraRio.Framework;
 using System.Windows;
 using System;
+using System.Globalization;
 using BelraRio.Framework.Slides;
 using System.Windows.Media;
 
@@ -60,8 +61,8 @@ namespace BelraRio.Animations
                 if (!string.IsNullOrEmpty(dirs))
                 {
                     string[] ds = dirs.Split(',');
-                    double posX = Convert.ToDouble(ds[0]);
-                    double posY = Convert.ToDouble(ds[1]);
+                    double posX = Convert.ToDouble(ds[0], CultureInfo.InvariantCulture);
+                    double posY = Convert.ToDouble(ds[1], CultureInfo.InvariantCulture);
                     {
                         Size range = ShapeSlide.Slide.Size;
                         Size vsize = shape.Presenter.Size;
