@@ -69,9 +69,9 @@ namespace BelraRio.Animations
 
         protected override void OnDispose()
         {
-            PropertiesMonitorDispose();
-
             ResetAnimation();
+
+            PropertiesMonitorDispose();
 
             animService.Started -= AnimService_Started;
             animService.Stoped -= AnimService_Stoped;
@@ -429,7 +429,7 @@ namespace BelraRio.Animations
             bool equalRepeatCount;
             foreach (IAnimationCore core in animations)
             {
-                equalRepeatCount = lastCore.Animation.RepeatBehavior.Type == Documents.RepeatType.Forever && animService.IsAnimating;
+                equalRepeatCount = core.Animation.RepeatBehavior.Type == Documents.RepeatType.Forever && animService.IsAnimating;
                 if (core.EndTime > lastCore.EndTime && !equalRepeatCount)
                     lastCore = core;
             }
