@@ -66,7 +66,8 @@ namespace BelraRio.Animations
             IMainWindowWrapper mainWindow = uiService.GetWindow<IMainWindowWrapper>();
             if (mainWindow != null)
             {
-                mainWindow.Updating += new EventHandler<CancelUIUpadateArgs>(mainWindow_Updating);
+                // the last input's control is taken away below, and its hold on the window with it
+                mainWindow.Updating -= new EventHandler<CancelUIUpadateArgs>(mainWindow_Updating);
             }
 
             IDocumentManager documentMgr = Workshop.GetService<IDocumentManager>();
@@ -84,6 +85,10 @@ namespace BelraRio.Animations
             }
             if (control != null)
             {
+                if (mainWindow != null)
+                {
+                    mainWindow.Updating += new EventHandler<CancelUIUpadateArgs>(mainWindow_Updating);
+                }
                 lastInputControl = control;
                 lastArgs = e;
                 control.Completed += new EventHandler(InputControl_Completed);
