@@ -254,8 +254,6 @@ namespace BelraRio.Animations
             {
                 try
                 {
-                    base.Dispose(disposing);
-
                     if (disposing)
                     {
                         //rm events

@@ -35,7 +35,8 @@ namespace BelraRio.Animations
             double angle = 360;
             if (!string.IsNullOrEmpty(Paras.ToString()))
             {
-                double.TryParse(Paras.GetValue("angle"), out angle);
+                if (!double.TryParse(Paras.GetValue("angle"), out angle))
+                    angle = 360;
             }
 
             DoubleAnimation rotate = new DoubleAnimation();

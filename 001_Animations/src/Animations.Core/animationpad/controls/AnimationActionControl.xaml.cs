@@ -131,7 +131,7 @@ namespace BelraRio.Animations
             {
                 foreach (ComboBoxItem item in combox.Items)
                 {
-                    if (item.Tag.ToString().Contains(value))
+                    if (string.Compare(item.Tag.ToString(), value) == 0)
                     {
                         combox.SelectedItem = item;
                         break;

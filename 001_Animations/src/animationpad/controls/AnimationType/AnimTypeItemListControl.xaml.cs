@@ -247,6 +247,7 @@ namespace BelraRio.Animations
                     using (MemoryStream ms = new MemoryStream())
                     {
                         bmp.Save(ms, ImageFormat.Png);
+                        ms.Position = 0;
                         imageSource = new BitmapImage();
                         imageSource.BeginInit();
                         imageSource.CacheOption = BitmapCacheOption.OnLoad;
