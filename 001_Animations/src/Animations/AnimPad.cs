@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using BelraRio.Framework;
 using BelraRio.Documents;
-using BelraRio.Framework;
 using System.Windows.Controls;
 using System.Windows;
 using System.Windows.Media;
@@ -509,7 +508,7 @@ namespace BelraRio.Animations
         private object GetItemNameObject(Animation anim)
         {
             string targetElement = anim.TargetElement;
-            IDocumentManager documentManager = ((Framework.IServiceProvider)((ISpareService)Service).Workshop).GetService<IDocumentManager>();
+            IDocumentManager documentManager = ((ISpareService)Service).Workshop.GetService<IDocumentManager>();
             IShape shape = documentManager.ActiveSlide.GetShape(targetElement, true);
             IShapeElementNameDescriptor descriptor = nameDescriptor.SingleOrDefault(n => { return n.IsSupport(shape.Element); });
             return descriptor == null ? null : descriptor.Get(shape.Element);

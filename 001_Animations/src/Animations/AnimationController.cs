@@ -243,15 +243,15 @@ namespace BelraRio.Animations
             #region Check Slide Name Scope (讓 XAML 可以讀取到 Animation 內的 Target 物件。)
             if (slideNameScope.IndexOf(slide.ID) < 0)
             {
-                NameScope.SetNameScope((DependencyObject)slide.Content, new NameScope());
+                NameScope.SetNameScope(slide.Content, new NameScope());
                 slideNameScope.Add(slide.ID);
             }
             else
             {
                 // 簡報頁面嘗試設置新的 NameScope，
                 // 當頁面直接貼上其他頁面的物件時，可以用此段程式碼修正
-                if (NameScope.GetNameScope(slide.Content as DependencyObject) == null)
-                    NameScope.SetNameScope((DependencyObject)slide.Content, new NameScope());
+                if (NameScope.GetNameScope(slide.Content) == null)
+                    NameScope.SetNameScope(slide.Content, new NameScope());
             }
             #endregion
         }
@@ -323,7 +323,7 @@ namespace BelraRio.Animations
 
         private void Play(IEnumerable<BelraRio.Documents.Animation> animation, bool isAutoPlayFirst)
         {
-            ISelectionService selSvr = ((BelraRio.Framework.IServiceProvider)Workshop).GetService<ISelectionService>();
+            ISelectionService selSvr = Workshop.GetService<ISelectionService>();
             selSvr.Change(new string[] { });
 
             InitializeAnims(animation);

@@ -33,7 +33,7 @@ namespace BelraRio.Animations
                 img.UriSource = pu;
                 img.EndInit();
                 img.Freeze();
-                source = (ImageSource)img;
+                source = img;
                 images.Add(file, source);
             }
             return source;

@@ -58,7 +58,7 @@ namespace BelraRio.Animations
         private void Argument_ResultChanged(object sender, EventArgs e)
         {
             PropertyInputedArgs args = sender as PropertyInputedArgs;
-            (this as IAnimPropertyControl).Parameters = args.Result;
+            this.Parameters = args.Result;
             this.OnValueChange(this, EventArgs.Empty);
         }
     }

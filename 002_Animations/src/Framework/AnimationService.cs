@@ -36,7 +36,7 @@ namespace BelraRio.Framework
 		protected override void OnInitialize()
 		{
 			base.OnInitialize();
-			docManager = ((IServiceProvider)Workshop).GetService<IDocumentManager>();
+			docManager = Workshop.GetService<IDocumentManager>();
 		}
 
 		public void Add(Animation anim)
