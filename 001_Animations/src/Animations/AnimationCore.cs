@@ -205,8 +205,6 @@ namespace BelraRio.Animations
 
         void AttachMediaAniamtion()
         {
-            var targetShape = AnimationHelper.GetShape(this.TargetElement, this.ShapeSlide);
-            var soundVariable = string.Format("AnimateSound_{0}", targetShape.Element.ID.Replace('-', '_'));
             Sound sound = this.Animation.Sound;
             if (sound == null || player == null)
                 return;

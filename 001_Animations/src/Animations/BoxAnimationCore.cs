@@ -137,9 +137,7 @@ namespace BelraRio.Animations
             int i = 1;
             foreach (var value in values)
             {
-                double v = (double)value;
-
-                LinearDoubleKeyFrame frame = new LinearDoubleKeyFrame(v, KeyTime.FromTimeSpan(TimeSpan.FromMilliseconds(this.CoreDuration.TotalMilliseconds * i / count)));
+                LinearDoubleKeyFrame frame = new LinearDoubleKeyFrame(value, KeyTime.FromTimeSpan(TimeSpan.FromMilliseconds(this.CoreDuration.TotalMilliseconds * i / count)));
                 i++;
                 frames.Add(frame);
             }

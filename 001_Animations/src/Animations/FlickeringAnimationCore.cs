@@ -65,8 +65,7 @@ namespace BelraRio.Animations
             int i = 0;
             foreach (var value in opacityList)
             {
-                double v = (double)value;
-                LinearDoubleKeyFrame frame = new LinearDoubleKeyFrame(v, TimeSpan.FromMilliseconds(duration * i / count));
+                LinearDoubleKeyFrame frame = new LinearDoubleKeyFrame(value, TimeSpan.FromMilliseconds(duration * i / count));
 
                 storyboard.KeyFrames.Add(frame);
                 i++;

@@ -109,16 +109,13 @@ namespace BelraRio.Animations
             }
         }
 
-        private Point GetOffset(Point dir, Point centerPoint, Size size, Size slideRange)
+        private Point GetOffset(Point dir, Point centerPoint, Size vsize, Size range)
         {
             Point from = new Point();
             var posX = dir.X;
             var posY = dir.Y;
-            var range = slideRange;
-            var vsize = size;
-            var centerPoint2 = centerPoint;
             Point center = new Point(range.Width / 2, range.Height / 2); //slide的中心点;
-            Point offsetxy = new Point(centerPoint2.X - center.X, centerPoint2.Y - center.Y);
+            Point offsetxy = new Point(centerPoint.X - center.X, centerPoint.Y - center.Y);
 
             //取得相应的位置后计算位移偏移
             //posX 存在0  0.5 1三种情况 0代表靠左 0.5代表中间 1 代表靠右
@@ -133,7 +130,7 @@ namespace BelraRio.Animations
                 , range.Height * posY + vsize.Height / 2 * ky + offsetxy.Y * kyy);
 
             //获取 shape的位置后 添加相应的位移偏移
-            from = new Point(from.X - centerPoint2.X, from.Y - centerPoint2.Y);
+            from = new Point(from.X - centerPoint.X, from.Y - centerPoint.Y);
             return from;
         }
 
