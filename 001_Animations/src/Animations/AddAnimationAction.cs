@@ -85,8 +85,8 @@ namespace BelraRio.Animations
             {
                 foreach (Animation anim in Anims)
                 {
-                    Animation temp = AnimService.Animations.Single(a => (a.ID == anim.ID));
-                    AnimService.Remove(temp);
+                    Animation animation = AnimService.Animations.Single(a => (a.ID == anim.ID));
+                    AnimService.Remove(animation);
                 }
             }
             #endregion

@@ -426,11 +426,11 @@ namespace BelraRio.Animations
         private IAnimationCore GetLastAnimation(IEnumerable<IAnimationCore> animations)
         {
             IAnimationCore lastCore = animations.Count() > 0 ? animations.First() : null;
-            bool equalRepeatCount;
+            bool repeatsForever;
             foreach (IAnimationCore core in animations)
             {
-                equalRepeatCount = core.Animation.RepeatBehavior.Type == Documents.RepeatType.Forever && animService.IsAnimating;
-                if (core.EndTime > lastCore.EndTime && !equalRepeatCount)
+                repeatsForever = core.Animation.RepeatBehavior.Type == Documents.RepeatType.Forever && animService.IsAnimating;
+                if (core.EndTime > lastCore.EndTime && !repeatsForever)
                     lastCore = core;
             }
 

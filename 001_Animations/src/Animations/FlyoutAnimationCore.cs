@@ -87,11 +87,11 @@ namespace BelraRio.Animations
                 }
             }
 
-            var dirs1 = Paras.GetValue("moveSpeed");
+            var moveSpeed = Paras.GetValue("moveSpeed");
             double speed = 200; //像素每秒
-            if (!string.IsNullOrEmpty(dirs1))
+            if (!string.IsNullOrEmpty(moveSpeed))
             {
-                double.TryParse(dirs1, out speed);
+                double.TryParse(moveSpeed, out speed);
             }
 
             figure.StartPoint = fromPoint;
