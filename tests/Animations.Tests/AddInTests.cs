@@ -7,8 +7,8 @@ using Xunit;
 
 namespace Animations.Tests
 {
-    /// <summary>The jobs of the add-in, through PadSynchronizer, the verbs and the service, with the pad's double.</summary>
-    public class JobTests
+    /// <summary>What the add-in does for its user, through PadSynchronizer, the verbs and the service, with the pad's double.</summary>
+    public class AddInTests
     {
         private static string[] Targets(System.Collections.Generic.IEnumerable<Animation> animations)
         {
